@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SAVE : MonoBehaviour {
+
+
+
+	public virtual void Main () {
+	
+	}
+	
+	
+}
