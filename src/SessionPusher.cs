@@ -19,6 +19,7 @@ public class SessionPusher : MonoBehaviour {
 	
 		dynamic hash = Md5.Md5Sum((((user_id+secretKey) as string)));
 		dynamic url = PlayerPrefs.GetString("GlobalUrl")+PushSessionUrl+"session_start_local="+WWW.EscapeURL(""+session_start_local.ToString("yyyy/MM/dd hh:mm:ss"))+"&GraphicDeviceName="+WWW.EscapeURL((GraphicDeviceName as string))+"&GraphicShadersLevel="+GraphicShadersLevel+"&isHighQuality="+isHighQuality+"&isPure="+isPure+"&user_id="+user_id+"&control_id="+control_id+"&level_id="+level_id+"&difficulty_id="+difficulty_id+"&isHandsOn="+isHandsOn+"&isLevelComplete="+isLevelComplete+"&score="+score+"&max_speed="+max_speed+"&run_distance="+run_distance+"&gold="+gold+"&dots="+dots+"&session_end_local="+WWW.EscapeURL(""+session_end_local.ToString("yyyy/MM/dd hh:mm:ss"))+"&hash="+hash;
+		WWW hs_post = new WWW((url as string));
 	}
 	
 	

@@ -144,7 +144,7 @@ namespace UnityEngine
         internal static int frame;
         public static float timeScale = 1;
         public static float deltaTime => 0.02f;
-        public static float time => frame * deltaTime;
+        internal static float time => frame * deltaTime;
     }
 
     public static class Input
