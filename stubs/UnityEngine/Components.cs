@@ -28,13 +28,13 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         string shown;
-        public string text { get => shown; set => Engine.Show("TextMesh " + name, ref shown, value); }
+        public string text { get => shown; set => Engine.PrintChange("TextMesh " + name, ref shown, value); }
     }
 
     public class GUIText : Component
     {
         string shown;
-        public string text { get => shown; set => Engine.Show("GUIText " + name, ref shown, value); }
+        public string text { get => shown; set => Engine.PrintChange("GUIText " + name, ref shown, value); }
     }
 
     public class AudioSource : Component

@@ -116,7 +116,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Show(string what, ref string shown, string value)
+        internal static void PrintChange(string what, ref string shown, string value)
         {
             if (value != shown) Console.WriteLine(what + ": " + value);
             shown = value;
@@ -184,7 +184,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text)
         {
             labels.TryGetValue((position.x, position.y), out string shown);
-            Engine.Show("Label", ref shown, text);
+            Engine.PrintChange("Label", ref shown, text);
             labels[(position.x, position.y)] = shown;
         }
     }
