@@ -64,7 +64,7 @@ namespace UnityEngine
 
         static void Frames(float seconds)
         {
-            for (int end = Time.frame + (int)Math.Round(seconds / Time.deltaTime); !loaded && Time.frame < end;)
+            for (int end = Time.frame + FramesIn(seconds); !loaded && Time.frame < end;)
             {
                 Time.frame++;
                 if (Time.timeScale != 0) Each(GameObject.scene, "FixedUpdate");
@@ -80,6 +80,8 @@ namespace UnityEngine
             }
         }
 
+        static int FramesIn(float seconds) => (int)Math.Round(seconds / Time.deltaTime);
+
         /// <summary>Runs a coroutine to its next yield and sets when it goes on.</summary>
         internal static void Resume(IEnumerator routine)
         {
@@ -87,7 +89,7 @@ namespace UnityEngine
             {
                 if (!routine.MoveNext()) return;
                 float seconds = (routine.Current as WaitForSeconds)?.seconds ?? 0;
-                waiting.Add((routine, Time.frame + Math.Max(1, (int)Math.Round(seconds / Time.deltaTime))));
+                waiting.Add((routine, Time.frame + Math.Max(1, FramesIn(seconds))));
             }
             catch (Exception e)
             {
