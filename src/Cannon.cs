@@ -37,6 +37,7 @@ public class Cannon : MonoBehaviour {
 	
 	 public virtual void  OnTriggerEnter ( Collider other  ){
 		
+		if (other.gameObject.GetComponent( typeof( CharacterController ) ) == null) return;
 		controller1 = (other.gameObject.GetComponent( typeof( CharacterController ) ) as CharacterController);
 
 		StartCoroutine_Auto (scatto()) ;

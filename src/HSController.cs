@@ -21,7 +21,7 @@ public class HSController : MonoBehaviour {
 	}
 	public  virtual IEnumerator postScore(dynamic user_id,dynamic score,dynamic difficulty_id){
 	
-		dynamic hash = Md5.Md5Sum((((user_id+score)+difficulty_id)+secretKey) as string);
+		dynamic hash = Md5.Md5Sum((((""+user_id+score)+difficulty_id)+secretKey) as string);
 		dynamic highscore_url = addScoreUrl+"user_id="+user_id+"&score="+score+"&difficulty_id="+difficulty_id+"&hash="+hash;
 		fakeurl = (highscore_url as string);
 		WWW hs_post = new WWW((highscore_url as string));

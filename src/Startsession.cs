@@ -60,6 +60,7 @@ public virtual IEnumerator getSessionID(dynamic user_id,dynamic session_start_lo
 		print((("Id di sessione ")+current_sessionid));
 			} else {
 			current_sessionid = 0;
+		yield return new WaitForSeconds(1);
 		getSessionID_Retry(user_id, session_start_local);
 			}
 }
@@ -120,7 +121,7 @@ public virtual IEnumerator initSession(dynamic session_start_local,dynamic Graph
         public virtual void OnGUI(){	
 	if(GUI.Button(new Rect(10, 70, 50, 30), "Click")){
 	if(current_sessionid != 0){
-	StartCoroutine_Auto(closeSession(current_sessionid, 1, 98,34,54,10,20, DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss")));
+	StartCoroutine_Auto(closeSession(current_sessionid, 1, 98,34,54,10,20, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")));
 	}
 	};
 	}

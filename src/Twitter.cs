@@ -6,7 +6,7 @@ public class Twitter : MonoBehaviour {
 
 	public virtual void OnGUI(){
 	 if(GUI.Button(new Rect(10, 150, 160, 40), "Twitter Send")){
-                 StartCoroutine_Auto(TwitterSend("example_user","PASSWORD", "Testing twitter high score for #fotonica"));
+                 StartCoroutine_Auto(TwitterSend(PlayerPrefs.GetString("TwitterUser"),PlayerPrefs.GetString("TwitterPassword"), "Testing twitter high score for #fotonica"));
        }
 	}
 	public virtual IEnumerator TwitterSend(string username,string password,string message){

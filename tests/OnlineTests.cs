@@ -64,8 +64,8 @@ public class OnlineTests : IClassFixture<Server>
     {
         Scenes.Online();
         string output = Game.Play(new[] { "type 10 70 5000", "click SEND SCORE", "wait 0.1", "type 10 70 7000", "click SEND SCORE", "wait 0.1", "click LOAD SCORE", "wait 0.1" });
-        // md5 of "5002SECRET_KEY": the code adds user, score and difficulty, then appends the key.
-        Assert.True(server.Saw("GET www.scores.example/addscore.php?user_id=1&score=5000&difficulty_id=1&hash=89d35ec5a7a6a186f1638ce276164bec"));
+        // md5 of "150001SECRET_KEY": user, score, difficulty and the key, one after another.
+        Assert.True(server.Saw("GET www.scores.example/addscore.php?user_id=1&score=5000&difficulty_id=1&hash=c3cc60862b6bdbe64901da34d5f492cf"));
         Assert.Contains("GUIText Online: Loading Scores\nGUIText Online: 1 7000 1\n1 5000 1\n", output);
     }
 
@@ -73,7 +73,7 @@ public class OnlineTests : IClassFixture<Server>
     public void SessionGetsAnIdAtStartAndClickSendsItsResults()
     {
         Scenes.Online();
-        string output = Game.Play(new[] { "wait 0.2", "click Click", "wait 0.1" });
+        string output = Game.Play(new[] { "wait 1.1", "click Click", "wait 0.1" });
         int id = Startsession.current_sessionid;
         Assert.Contains("Id di sessione " + id + "\n", output);
         Assert.True(server.Saw($"GET game.example/add_session_results.php?id={id}&isLevelComplete=1&score=98&max_speed=34&run_distance=54&gold=10&dots=20&session_end_local="));
@@ -122,10 +122,12 @@ public class OnlineTests : IClassFixture<Server>
         IEnumerable<string> Steps()
         {
             session.getSessionID_Retry(42, "never");
-            yield return "wait 0.1";
-            Assert.True(server.Saw(ask, 3));
+            yield return "wait 0.5";
+            // It waits a second before asking again.
+            Assert.True(server.Saw(ask));
+            Assert.Equal(1, server.Count(ask));
             new HttpClient().GetStringAsync(server.Url + "/addsession.php?user_id=42&session_start_local=never").Wait();
-            yield return "wait 0.1";
+            yield return "wait 1";
         }
         string output = Game.Play(Steps());
         string id = new HttpClient().GetStringAsync(server.Url + "/" + ask).Result;
