@@ -63,7 +63,7 @@ public class Cannon : MonoBehaviour {
          transform.rotation.ToAngleAxis(out angle, out axis);
 
 
-		if ((cannon==true)) {
+		if (cannon) {
         controller1.Move(new Vector3(0.0f, potenza * Mathf.Sin(3.1415927f*angle/180) ,potenza * Mathf.Cos(3.1415927f*angle/180)));
        effect = Mathf.Lerp(effect, blur,timeEffect);
 		}

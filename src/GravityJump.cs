@@ -20,7 +20,6 @@ public class GravityJump : MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate()
     {
-        bool seven = true;
         // Landing resets gravity even when the control branches below run later in the same step.
         if (check.isGrounded)
         {
@@ -38,7 +37,7 @@ public class GravityJump : MonoBehaviour
                 effect.emit = false;
             }
 
-            if (NewCon.action == seven)
+            if (NewCon.action)
             {
                 if (!check.isGrounded)
                 {
@@ -50,7 +49,7 @@ public class GravityJump : MonoBehaviour
 
         if (PlayerPrefs.GetString("Controls") == "Atomic")
         {
-            if (NewCon.action == seven)
+            if (NewCon.action)
             {
                 CharacterMotor.gravity1 = 150;
                 effect.emit = false;

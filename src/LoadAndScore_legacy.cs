@@ -44,7 +44,6 @@ public class LoadAndScore_legacy : MonoBehaviour
 
     public virtual void Update()
     {
-        bool seven = true;
         // Restart is ignored while paused so the pause menu keeps control.
         if (Input.GetButton("Restart"))
         {
@@ -56,7 +55,7 @@ public class LoadAndScore_legacy : MonoBehaviour
 
         // This fires every frame while the condition holds; livellofinito in finelivello keeps the
         // end-of-run work to a single pass.
-        if (giocatore.position.y < altezzamorte || Death.dead == seven)
+        if (giocatore.position.y < altezzamorte || Death.dead)
         {
             StartCoroutine_Auto(finelivello());
         }
