@@ -59,7 +59,7 @@ public class FadeAndLoad : MonoBehaviour
         }
         // The 8 seconds leave the finish fade and the points backdrop on screen before the menu
         // scene loads.
-        yield return new WaitForSeconds((float)8);
+        yield return new WaitForSeconds(8);
         Application.LoadLevel("MENU NEW");
     }
 

@@ -49,9 +49,9 @@ public class FinalScoreText : MonoBehaviour
 
     public virtual IEnumerator reload()
     {
-        yield return new WaitForSeconds((float)4);
+        yield return new WaitForSeconds(4);
         dofade = 1;
-        yield return new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3);
         Application.LoadLevel(0);
     }
 }

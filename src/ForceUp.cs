@@ -14,6 +14,6 @@ public class ForceUp : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        GetComponent<Rigidbody>().AddForce(Vector3.up * (float)(5));
+        GetComponent<Rigidbody>().AddForce(Vector3.up * 5);
     }
 }

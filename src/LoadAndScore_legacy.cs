@@ -67,9 +67,7 @@ public class LoadAndScore_legacy : MonoBehaviour
         // totals are added only once.
         if (livellofinito == 0)
         {
-            // checked throws OverflowException instead of wrapping if the bonus value does not fit
-            // in an int.
-            bonus = checked((int)(NewScore.bonusPoints));
+            bonus = NewScore.bonusPoints;
             punteggio = Valori.punteggio;
             livellofinito = 1;
             scorecamera.enabled = true;
@@ -264,7 +262,7 @@ public class LoadAndScore_legacy : MonoBehaviour
             // visible before reload.
             testogold.GetComponent<Renderer>().material.color = colorgold;
             testobonus.GetComponent<Renderer>().material.color = colorbonus;
-            yield return new WaitForSeconds((float)5);
+            yield return new WaitForSeconds(5);
             // The fall counter is bumped only after the wait, so leaving the scene during it skips
             // the increment.
             PlayerPrefs.SetInt("fallen", checked(PlayerPrefs.GetInt("fallen") + 1));
