@@ -64,7 +64,7 @@ public class Cannon : MonoBehaviour {
 
 
 		if (cannon) {
-        controller1.Move(new Vector3(0.0f, potenza * Mathf.Sin(3.1415927f*angle/180) ,potenza * Mathf.Cos(3.1415927f*angle/180)));
+        controller1.Move(new Vector3(0.0f, potenza * Mathf.Sin(Mathf.PI*angle/180) ,potenza * Mathf.Cos(Mathf.PI*angle/180)));
        effect = Mathf.Lerp(effect, blur,timeEffect);
 		}
 		else{
