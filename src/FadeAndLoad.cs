@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-#pragma warning disable 109
-
 [Serializable]
 public class FadeAndLoad : MonoBehaviour
 {

@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-#pragma warning disable 109
-
-using UnityScript.Lang;
-
 /// <summary>
 /// Shows the run's total score, then after 4 seconds starts fading the plane's tint and after 3
 /// more seconds loads scene index 0.

@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-#pragma warning disable 109
-
-using UnityScript.Lang;
-
 /// <summary>
 /// Ends a run on a fall below altezzamorte or on death, shows the score camera, adds to lifetime
 /// totals, keeps per-level bests and reloads through the LOADING scene.
