@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class ForceUp : MonoBehaviour
 {
-    public ForceUp()
-    {
-    }
-
     /// <summary>
     /// Called once per rendered frame rather than in FixedUpdate, so the total upward push grows
     /// with frame rate.

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class GUIratio : MonoBehaviour
 {
-    public GUIratio()
-    {
-    }
-
     /// <summary>
     /// Runs once only; call RefreshAspect again if the window's aspect changes.
     /// </summary>

@@ -8,10 +8,6 @@ public class GravityJump : MonoBehaviour
     public CharacterController check;
     public NewCon NewCon;
 
-    public GravityJump()
-    {
-    }
-
     /// <summary>
     /// Raising CharacterMotor.gravity1 from 150 to 30000 while airborne makes the jump slam down,
     /// with the particle effect showing the dive.
