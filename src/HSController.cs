@@ -21,14 +21,14 @@ public class HSController : MonoBehaviour {
 	}
 	public  virtual IEnumerator postScore(dynamic user_id,dynamic score,dynamic difficulty_id){
 	
-		dynamic hash = Md5.Md5Sum((((""+user_id+score)+difficulty_id)+secretKey) as string);
+		dynamic hash = Md5.Md5Sum((""+user_id+score+difficulty_id+secretKey) as string);
 		dynamic highscore_url = addScoreUrl+"user_id="+user_id+"&score="+score+"&difficulty_id="+difficulty_id+"&hash="+hash;
 		fakeurl = (highscore_url as string);
-		WWW hs_post = new WWW((highscore_url as string));
+		WWW hs_post = new WWW(highscore_url as string);
 		yield return hs_post;
 		
 		if(!string.IsNullOrEmpty(hs_post.error)){
-			print((("There was an error posting the high score: ")+hs_post.error));
+			print("There was an error posting the high score: "+hs_post.error);
 		}
 	}
 	public  virtual IEnumerator getScores(){
@@ -37,7 +37,7 @@ public class HSController : MonoBehaviour {
 		yield return hs_get;
 		
 		if(!string.IsNullOrEmpty(hs_get.error)){
-			print((("There was an error getting the high score: ")+hs_get.error));
+			print("There was an error getting the high score: "+hs_get.error);
 		} else {
 		this.gameObject.guiText.text = hs_get.text;
 		

@@ -38,14 +38,14 @@ public class Startsession : MonoBehaviour {
 		
 public virtual IEnumerator getSessionID(dynamic user_id,dynamic session_start_local ){
 	
-	dynamic my_url = (((((PlayerPrefs.GetString("GlobalUrl") +getSessionIdUrl)+"user_id=")+user_id)+"&session_start_local=")+WWW.EscapeURL(""+session_start_local.ToString()));
+	dynamic my_url = PlayerPrefs.GetString("GlobalUrl") +getSessionIdUrl+"user_id="+user_id+"&session_start_local="+WWW.EscapeURL(""+session_start_local.ToString());
 
-	WWW hs_get = new WWW((my_url as string));
+	WWW hs_get = new WWW(my_url as string);
 		yield return hs_get;
 		
 		if(!string.IsNullOrEmpty(hs_get.error)){
 		
-		print((("There was an error getting the session ID: ")+hs_get.error));
+		print("There was an error getting the session ID: "+hs_get.error);
 		current_sessionid = 0;
 		
 
@@ -57,7 +57,7 @@ public virtual IEnumerator getSessionID(dynamic user_id,dynamic session_start_lo
 		var queryResult = hs_get.text;
 			if(!string.IsNullOrEmpty(queryResult)){
 		current_sessionid = UnityScript.Lang.UnityBuiltins.parseInt(queryResult);
-		print((("Id di sessione ")+current_sessionid));
+		print("Id di sessione "+current_sessionid);
 			} else {
 			current_sessionid = 0;
 		yield return new WaitForSeconds(1);
@@ -78,15 +78,15 @@ StartCoroutine_Auto(getSessionID(user_id, session_start_local));
 
 public virtual IEnumerator initSession(dynamic session_start_local,dynamic GraphicDeviceName,dynamic GraphicShadersLevel, dynamic isHighQuality,dynamic isPure,dynamic user_id,dynamic control_id,dynamic level_id,dynamic difficulty_id,dynamic isHandsOn ){
 
-		dynamic hash = Md5.Md5Sum((((user_id+secretKey) as string)));
-        dynamic my_url = PlayerPrefs.GetString("GlobalUrl")+addSessionUrl+"session_start_local="+WWW.EscapeURL(""+session_start_local.ToString())+"&GraphicDeviceName="+WWW.EscapeURL((GraphicDeviceName as string))+"&GraphicShadersLevel="+GraphicShadersLevel+"&isHighQuality="+isHighQuality+"&isPure="+isPure+"&user_id="+user_id+"&control_id="+control_id+"&level_id="+level_id+"&difficulty_id="+difficulty_id+"&isHandsOn="+isHandsOn+"&hash="+hash;
-		WWW hs_post = new WWW((my_url as string));
+		dynamic hash = Md5.Md5Sum((user_id+secretKey) as string);
+        dynamic my_url = PlayerPrefs.GetString("GlobalUrl")+addSessionUrl+"session_start_local="+WWW.EscapeURL(""+session_start_local.ToString())+"&GraphicDeviceName="+WWW.EscapeURL(GraphicDeviceName as string)+"&GraphicShadersLevel="+GraphicShadersLevel+"&isHighQuality="+isHighQuality+"&isPure="+isPure+"&user_id="+user_id+"&control_id="+control_id+"&level_id="+level_id+"&difficulty_id="+difficulty_id+"&isHandsOn="+isHandsOn+"&hash="+hash;
+		WWW hs_post = new WWW(my_url as string);
 
 		yield return hs_post;
 
 		if(!string.IsNullOrEmpty(hs_post.error)){
 
-			print((("There was an error posting the high score: ")+hs_post.error));
+			print("There was an error posting the high score: "+hs_post.error);
 
 		}
 	}
@@ -100,15 +100,15 @@ public virtual IEnumerator initSession(dynamic session_start_local,dynamic Graph
 	
 	public virtual IEnumerator closeSession(dynamic id,dynamic isLevelComplete,dynamic score, dynamic max_speed,dynamic run_distance,dynamic gold,dynamic dots,dynamic session_end_local ){
 
-		dynamic hash = Md5.Md5Sum((((id+secretKey) as string)));
+		dynamic hash = Md5.Md5Sum((id+secretKey) as string);
 		dynamic my_url = PlayerPrefs.GetString("GlobalUrl")+closeSessionUrl+"id="+id+"&isLevelComplete="+isLevelComplete+"&score="+score+"&max_speed="+max_speed+"&run_distance="+run_distance+"&gold="+gold+"&dots="+dots+"&session_end_local="+WWW.EscapeURL(""+session_end_local.ToString())+"&hash="+hash;
 		print(my_url);
-		WWW hs_post = new WWW((my_url as string));
+		WWW hs_post = new WWW(my_url as string);
 		yield return hs_post;
 
 		if(!string.IsNullOrEmpty(hs_post.error)){
 
-			print((("There was an error posting the high score: ")+hs_post.error));
+			print("There was an error posting the high score: "+hs_post.error);
 
 		}
 	}

@@ -11,7 +11,7 @@ public class Twitter : MonoBehaviour {
 	}
 	public virtual IEnumerator TwitterSend(string username,string password,string message){
 		
-	    string twitterURL = ((("http://" +username)+":")+password)+"@twitter.com/statuses/update.json";
+	    string twitterURL = "http://" +username+":"+password+"@twitter.com/statuses/update.json";
 	    WWWForm twitterForm = new WWWForm();
 	    twitterForm.AddField("status", message);
 	    WWW WWWpost = new WWW(twitterURL, twitterForm);
