@@ -34,16 +34,16 @@ public class Boost : MonoBehaviour {
 
 
     public virtual void  FixedUpdate (){
-		if ((PlayerPrefs.GetString("Controls") == "Normal")) {
-			if (!((player1.velocity.z >= lento) )&& player1.isGrounded && NewCon.action) {
+		if (PlayerPrefs.GetString("Controls") == "Normal") {
+			if (!(player1.velocity.z >= lento) && player1.isGrounded && NewCon.action) {
 				CharacterMotor.acceleration1 = boost;
 			}
 			else {
 				CharacterMotor.acceleration1 = normalAcceleration;
 			}
 		}
-		if ((PlayerPrefs.GetString("Controls") == "Atomic")) {
-			if (!((player1.velocity.z >= lento) )&& player1.isGrounded && (NewCon.action==false)) {
+		if (PlayerPrefs.GetString("Controls") == "Atomic") {
+			if (!(player1.velocity.z >= lento) && player1.isGrounded && !NewCon.action) {
 				CharacterMotor.acceleration1 = boost;
 			}
 			else {
@@ -55,8 +55,8 @@ public class Boost : MonoBehaviour {
 	
 	 public virtual void  Update (){
 
-     if((PlayerPrefs.GetString("Controls") == "Normal")){	
-       if((!((player1.velocity.z >= lento)) && player1.isGrounded && (NewCon.action))){
+     if(PlayerPrefs.GetString("Controls") == "Normal"){	
+       if(!(player1.velocity.z >= lento) && player1.isGrounded && NewCon.action){
 	  Vignetting.chromaticAberrationIntensity = Mathf.Lerp( Vignetting.chromaticAberrationIntensity, colour,timeEffect);
 	  Vignetting.blurVignette = Mathf.Lerp( Vignetting.blurVignette, blur,timeEffect);
 	  Vignetting.vignetteIntensity = Mathf.Lerp( Vignetting.vignetteIntensity, dark,timeEffect);
@@ -67,8 +67,8 @@ public class Boost : MonoBehaviour {
 	  }
 	  }
 	  
-	  if((PlayerPrefs.GetString("Controls") == "Atomic")){	
-      if((!((player1.velocity.z >= lento)) && player1.isGrounded && (NewCon.action==false))){
+	  if(PlayerPrefs.GetString("Controls") == "Atomic"){	
+      if(!(player1.velocity.z >= lento) && player1.isGrounded && !NewCon.action){
 	  Vignetting.chromaticAberrationIntensity = Mathf.Lerp( Vignetting.chromaticAberrationIntensity, colour,timeEffect);
 	  Vignetting.blurVignette = Mathf.Lerp( Vignetting.blurVignette, blur,timeEffect);
 	  Vignetting.vignetteIntensity = Mathf.Lerp( Vignetting.vignetteIntensity, dark,timeEffect);
